@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// The detection zone on a child object. It flags the parent RedSword while a player is inside.
+/// </summary>
+public class RedSwordDetect : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        if(other.gameObject.CompareTag("Player"))
+        {
+            transform.parent.GetComponent<RedSword>().Preparing=true;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D other) {
+        if(other.gameObject.CompareTag("Player"))
+        {
+            transform.parent.GetComponent<RedSword>().Preparing=false;
+        }
+    }
+}
