@@ -203,10 +203,10 @@ public static class Level
         return hero;
     }
 
-    static T Moves<T>(T hero) where T : MonoBehaviour
+    static T Moves<T>(T hero, int hp) where T : MonoBehaviour
     {
         dynamic h = hero;
-        h.Hp = 10;
+        h.Hp = hp;
         h.Speed = 5f;
         h.JumpForce = 10f;
         h.HoldForce = 20f;
@@ -245,7 +245,7 @@ public static class Level
         Body(danke);
         Box(danke, 0.1f, 0.1f);
         Script<Danke>(danke);
-        EXUSIAI_Move gun = Moves(Script<EXUSIAI_Move>(gunner));
+        EXUSIAI_Move gun = Moves(Script<EXUSIAI_Move>(gunner), 10);
         gun.FirePoint = Make("FirePoint", 0.8f, -0.3f, "Untagged", gunner).transform;
         gun.DankeExit = Make("DankeExit", 0.2f, 0.2f, "Untagged", gunner).transform;
         gun.Bullet = bullet;
@@ -264,7 +264,7 @@ public static class Level
         MagicExplode skill = ring.AddComponent<MagicExplode>();
         skill.IsSkill = true;
         skill.Damage = 2;
-        Mostima mage = Moves(Script<Mostima>(mostima));
+        Mostima mage = Moves(Script<Mostima>(mostima), 10);
         mage.FirePoint = Make("FirePoint", 0.8f, -0.3f, "Untagged", mostima).transform;
         mage.Bullet = magic;
         mage.SkillBullet = ring;
@@ -273,7 +273,7 @@ public static class Level
         mage.Flash.AddComponent<Flash>();
         mage.Flash.SetActive(false);
 
-        Texsas tex = Moves(Script<Texsas>(texas));
+        Texsas tex = Moves(Script<Texsas>(texas), 6);
         tex.Slash = Slash("TexasSlash", true).gameObject;
         NSlash big = Slash("BigSlash", false);
         big.Big = true;
@@ -287,7 +287,7 @@ public static class Level
         swordHit.Damage = 2;
         tex.SkillSword = sword;
 
-        Lappland lap = Moves(Script<Lappland>(lappland));
+        Lappland lap = Moves(Script<Lappland>(lappland), 8);
         NSlash lapSlash = Slash("LapplandSlash", true);
         lapSlash.Lap = true;
         lapSlash.Damage = 2;
@@ -301,7 +301,7 @@ public static class Level
         lapSkill.Damage = 3;
         lap.SkillSlash = lapSkill.gameObject;
 
-        Skadi ska = Moves(Script<Skadi>(skadi));
+        Skadi ska = Moves(Script<Skadi>(skadi), 10);
         NSlash skaSlash = Slash("SkadiSlash", true);
         skaSlash.Ska = true;
         skaSlash.Damage = 3;
