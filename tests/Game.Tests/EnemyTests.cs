@@ -509,6 +509,7 @@ public class EnemyTests
         Hit("MyBullet", y, -0.4f);
         Assert.True(t == null);
         Assert.Equal(0, Rec.Amount);
+        Assert.Equal(0, Count("PD", 1.6f));
     }
 
     [Fact]
@@ -520,5 +521,112 @@ public class EnemyTests
         Assert.Equal(3, Count("PD", 0.1f));
         Assert.Equal(0, Count("PD", 2.8f));
         Assert.Equal(3, Count("PD", 0.2f));
+    }
+
+    [Fact]
+    public void TntExplodesAfterThreeSecondsIntoAnExplosionAndSevenBombsUnlessFifteenDamageBreaksIt()
+    {
+        Go();
+        GameObject a = At("TNT", 6, 0.5f), b = At("TNT", -6, 0.5f);
+        Host.Step();
+        Hit("MagicExplode", b, 0, 14);
+        Assert.True(b != null);
+        Hit("MyBullet", b, -0.3f);
+        Assert.True(b == null);
+        Assert.Equal(0, Count("Boom", 2.8f));
+        Assert.Equal(1, Count("Boom", 0.3f));
+        Assert.Equal(7, Count("PD"));
+        Assert.True(a == null);
+    }
+
+    [Fact]
+    public void HpSpikeBreaksOnTheThirdBullet()
+    {
+        Go();
+        GameObject s = At("HpSpike", 6, 0.5f);
+        Hit("MyBullet", s, -0.4f);
+        Hit("MyBullet", s, -0.4f);
+        Assert.True(s != null);
+        Assert.Equal(Color.red, s.GetComponent<SpriteRenderer>().color);
+        Hit("MyBullet", s, -0.4f);
+        Assert.True(s == null);
+    }
+
+    [Theory]
+    [InlineData("FB")]
+    [InlineData("PD")]
+    public void BombExplodesOnTheHeroGroundOrAShotElseVanishesAfterFiveSeconds(string name)
+    {
+        Go();
+        GameObject[] b = { At(name, 0, 1), At(name, 5, 0), At(name, 10, 3), At(name, -5, 3) };
+        b[2].GetComponent<Rigidbody2D>().gravityScale = 0;
+        b[3].GetComponent<Rigidbody2D>().gravityScale = 0;
+        At("MyBullet", 9.8f, 3);
+        Assert.Equal(3, Count("Boom", 0.02f));
+        Assert.True(b[0] == null && b[1] == null && b[2] == null);
+        Host.Run(4.9f);
+        Assert.True(b[3] != null);
+        Assert.Equal(0, Count("Boom", 0.2f));
+        Assert.True(b[3] == null);
+    }
+
+    [Fact]
+    public void FollowBulletHomesOnTheHeroAndBreaksOnTheSecondHit()
+    {
+        Go();
+        GameObject f = At("Follow", 6, 1);
+        Host.Run(0.5f);
+        Assert.InRange(X(f), 3.4f, 3.6f);
+        Hit("MyBullet", f, -0.3f);
+        Assert.True(f != null);
+        Hit("MyBullet", f, -0.3f);
+        Assert.True(f == null);
+    }
+
+    [Fact]
+    public void AshSlashFliesAlongItsFacingThroughTheHeroAndBreaksOnGround()
+    {
+        Go();
+        GameObject a = At("Ash", 0, 1, -1);
+        Host.Run(0.2f);
+        Assert.InRange(X(a), -7.3f, -7.1f);
+        Host.Run(0.2f);
+        Assert.True(a == null);
+    }
+
+    [Fact]
+    public void DankePlaysItsSoundWhenItLandsOnGround()
+    {
+        Go();
+        AudioSource s = At("Danke", 3, 2).GetComponent<Danke>().DropSound;
+        Host.Run(0.3f);
+        Assert.False(s.isPlaying);
+        Host.Run(0.5f);
+        Assert.True(s.isPlaying);
+    }
+
+    [Fact]
+    public void ShortLivedObjectsGoAfterTheirTimesAndTheUndestroyableShotPassesThrough()
+    {
+        Go();
+        GameObject c = At("BCD", 0, 1), s = At("Spark", 3, 3), v = At("Boom", 6, 3);
+        Host.Run(0.2f);
+        Assert.InRange(c.transform.position.y, 2.9f, 3.1f);
+        Assert.True(s != null);
+        Host.Run(0.2f);
+        Assert.True(s == null && v != null);
+        Host.Run(0.2f);
+        Assert.True(v == null && c != null);
+        Host.Run(0.5f);
+        Assert.True(c == null);
+    }
+
+    [Fact]
+    public void FlashSetsItsSpriteToFourFifthsOpacity()
+    {
+        Go();
+        SpriteRenderer r = At("Flash", 0, 3).GetComponent<SpriteRenderer>();
+        Host.Step();
+        Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 0.8f), r.color);
     }
 }
