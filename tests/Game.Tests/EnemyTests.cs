@@ -359,7 +359,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void IceBladeWindsUpThenLaysTwentySpikesTowardTheHero()
+    public void IceBladeWindsUpThenLaysTwentySpikesTowardTheHeroEvenIfItLeft()
     {
         Go();
         GameObject go = At("IceBlade", 6, 0.5f, -1);
@@ -367,8 +367,11 @@ public class EnemyTests
         Assert.Equal(0, Count("Spike", 0.9f));
         Assert.Equal(1, go.transform.localScale.x);
         Assert.InRange(X(go), 5.9f, 6f);
+        Put(-8);
         Assert.Equal(20, Count("Spike", 0.6f));
-        Assert.InRange(Seen.x, 24.9f, 25f);
+        Assert.Equal(-1, go.transform.localScale.x);
+        Assert.InRange(Seen.x, -13.1f, -13f);
+        Assert.Equal(-1.5f, Seen.y, 2);
     }
 
     [Fact]
