@@ -274,17 +274,19 @@ public class EnemyTests
     }
 
     [Fact]
-    public void ExplosionBugSilencedByLapplandLeavesItsOtherBody()
+    public void ExplosionBugSilencedByLapplandsMagicOrMeleeLeavesItsOtherBody()
     {
         Go();
         Play.Hold("E4", 0.02f);
         Assert.True(Hero.GetComponent<Lappland>());
-        GameObject go = At("ExplosionBUG", 6, 0.5f, -1);
+        GameObject go = At("ExplosionBUG", 6, 0.5f, -1), shot = At("ExplosionBUG", -6, 0.5f, -1);
+        shot.GetComponent<ExplosionBUG>().Hp = 1;
         Host.Step();
         Hit("MagicExplode", go, 0.5f, 3);
-        Assert.True(go == null);
-        Assert.True(GameObject.Find("Enemy1Body(Clone)") != null);
-        Assert.True(GameObject.Find("BugBody(Clone)") == null);
+        Hit("MyBullet", shot, -0.4f);
+        Assert.True(go == null && shot == null);
+        Assert.Equal(1, Count("Enemy1Body"));
+        Assert.Equal(1, Count("BugBody"));
     }
 
     [Fact]
@@ -330,16 +332,17 @@ public class EnemyTests
     [InlineData("EB")]
     [InlineData("SB")]
     [InlineData("KB")]
-    public void EnemyShotFliesAlongItsUpHurtsTheHeroAndVanishesOnHeroOrGround(string shot)
+    public void EnemyShotFliesAlongItsUpHurtsTheHeroAndVanishesOnHeroGroundOrMelee(string shot)
     {
         Go();
         Host.Run(1.6f);
-        GameObject a = At(shot, 0, 5, 1, 180), b = At(shot, 5, 3, 1, 180);
+        GameObject a = At(shot, 0, 5, 1, 180), b = At(shot, 5, 3, 1, 180), c = At(shot, 10, 3);
         Host.Step();
         Assert.True(a.transform.position.y < 4.9f);
+        Hit("BigSlash", c, 0);
         Host.Run(0.5f);
         Assert.Equal(9, Hero.GetComponent<EXUSIAI_Move>().Hp);
-        Assert.True(a == null && b == null);
+        Assert.True(a == null && b == null && c == null);
     }
 
     [Fact]
@@ -440,6 +443,8 @@ public class EnemyTests
         Put(-8);
         Host.Run(1);
         Assert.True(X(s) < x - 1);
+        Hit("MagicExplode", s, 0, 1);
+        Assert.Equal(-1.4f, GameObject.Find("Enemy1Body(Clone)").transform.localScale.x);
     }
 
     [Fact]
