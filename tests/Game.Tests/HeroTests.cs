@@ -1,0 +1,286 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class HeroTests
+{
+    static GameObject hit, dummy;
+
+    static GameObject G(string n) => GameObject.Find(n);
+    static GameObject Hero(string n) => (GameObject)Level.Named[n];
+    static T Me<T>() => G("EXUSIAI").GetComponent<T>();
+    static bool Is(Color a, Color b) => a == b;
+
+    static void Tap(string button)
+    {
+        Host.Press(G(button));
+        Host.Step();
+        Host.Release(G(button));
+    }
+
+    static int Count(string n)
+    {
+        var all = new List<GameObject>();
+        for (GameObject g; (g = G(n)) != null; g.name = "#")
+        {
+            all.Add(g);
+        }
+        all.ForEach(g => g.name = n);
+        return all.Count;
+    }
+
+    /// <summary>
+    /// The level plus an inactive trigger "Hit" on the heroes' start and an idle walker "Dummy"
+    /// with 100 Hp; then, if a swap button is given, that hero takes over.
+    /// </summary>
+    static void Scene(string swap = null)
+    {
+        Play.Scene(() =>
+        {
+            Level.Build();
+            hit = Level.Make("Hit", 0, 1);
+            Level.Box(hit, 1, 1, true);
+            hit.SetActive(false);
+            dummy = Object.Instantiate(Level.Prefabs.transform.Find("Enemy1").gameObject);
+            dummy.name = "Dummy";
+            dummy.GetComponent<Enemy1>().Speed = 0;
+            dummy.GetComponent<Enemy1>().Hp = 100;
+            dummy.SetActive(false);
+        });
+        Host.Run(0.5f);
+        if (swap != null)
+        {
+            Tap(swap);
+            Host.Run(0.5f);
+        }
+    }
+
+    static Enemy1 Dummy(float x)
+    {
+        dummy.transform.position = new Vector3(x, 0.5f, 0);
+        dummy.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+        dummy.SetActive(true);
+        return dummy.GetComponent<Enemy1>();
+    }
+
+    [Fact]
+    public void GunnerWalksLeftJumpsTwiceInTheAirAndHoldsForAtMost03s()
+    {
+        Scene();
+        var g = Me<EXUSIAI_Move>();
+        var rb = g.GetComponent<Rigidbody2D>();
+        var an = g.GetComponent<Animator>();
+        float x = g.transform.position.x;
+        Play.Hold("Left", 1);
+        Assert.InRange(x - g.transform.position.x, 4.5f, 5.5f);
+        Assert.Equal(-1, g.transform.localScale.x);
+        Assert.True(an.GetBool("Walking"));
+        Host.Step();
+        Assert.False(an.GetBool("Walking"));
+
+        Tap("Jump");
+        Host.Run(0.04f);
+        Assert.True(rb.velocity.y > 9 && an.GetBool("Jumping"));
+        Host.Run(0.3f);
+        Tap("Jump2");
+        Host.Step();
+        Assert.True(rb.velocity.y > 9);
+        Host.Run(0.6f);
+        Assert.True(an.GetBool("Falling") && !an.GetBool("Jumping"));
+        Tap("Jump");
+        Host.Step();
+        Assert.True(rb.velocity.y < 0);
+        while (!g.isGround)
+        {
+            Host.Step();
+        }
+        Assert.False(an.GetBool("Falling"));
+        Host.Step();
+        Assert.True(rb.velocity.y > 9);
+
+        Host.Run(2);
+        Play.Hold("Jump", 0.6f);
+        Assert.InRange(rb.velocity.y, 3.5f, 5.5f);
+    }
+
+    [Fact]
+    public void GunnerFiresAlongItsFacingEmptiesTheMagazineAndReloads()
+    {
+        Scene();
+        var g = Me<EXUSIAI_Move>();
+        float x = g.transform.position.x;
+        Play.Hold("Fire", 1);
+        System.Console.WriteLine("ammo " + g.BulletText.text);
+        Assert.Equal("20", g.BulletText.text);
+        Assert.True(g.transform.position.x < x - 0.2f);
+        Assert.Equal(10, Count("Danke(Clone)"));
+        Assert.True(G("MyBullet(Clone)").transform.right.x > 0.99f);
+        Play.Hold("Left", 0.02f);
+        Host.Run(1);
+        Assert.Null(G("MyBullet(Clone)"));
+        Tap("Fire");
+        Host.Step();
+        Assert.True(G("MyBullet(Clone)").transform.right.x < -0.99f);
+
+        Play.Hold("Fire", 2);
+        Assert.Equal("0", g.BulletText.text);
+        float bar = g.ReloadBar.value;
+        Host.Run(0.5f);
+        Assert.InRange(g.ReloadBar.value - bar, 9.9f, 10.1f);
+        Host.Run(1.5f);
+        Assert.Equal("30", g.BulletText.text);
+        Tap("Reload");
+        Host.Step();
+        Assert.Equal("0", g.BulletText.text);
+        Host.Run(1.6f);
+        Assert.Equal("30", g.BulletText.text);
+    }
+
+    [Fact]
+    public void GunnerBulletFliesAt24AndTakesOneHpOffAnEnemy()
+    {
+        Scene();
+        Enemy1 e = Dummy(6);
+        Tap("Fire");
+        Host.Step();
+        Transform b = G("MyBullet(Clone)").transform;
+        float x = b.position.x;
+        Host.Step();
+        Assert.InRange(b.position.x - x, 0.47f, 0.49f);
+        Host.Run(0.3f);
+        Assert.Equal(99, e.Hp);
+        Assert.True(b == null);
+    }
+
+    [Fact]
+    public void GunnerBurstFiresDoubleThenCoolsDownAndHealIsCapped()
+    {
+        Scene();
+        var g = Me<EXUSIAI_Move>();
+        Tap("Skill1");
+        Assert.True(Is(Color.white, g.Skill1Border.color));
+        Tap("Fire");
+        Host.Step();
+        Assert.Equal(2, Count("MyBullet(Clone)"));
+        Assert.Equal("30", g.BulletText.text);
+        Host.Run(5);
+        Assert.InRange(g.Skill1Border.fillAmount, 0.45f, 0.55f);
+        Host.Run(23);
+        Assert.True(Is(Color.black, g.Skill1Border.color));
+        System.Console.WriteLine("cd " + g.Skill1CooldownText.text);
+        Assert.Matches(@"^1[12]\.\d\dS$", g.Skill1CooldownText.text);
+        Assert.InRange(g.Skill1Icon.fillAmount, 0.58f, 0.62f);
+        Tap("Skill1");
+        Assert.True(Is(Color.black, g.Skill1Border.color));
+        Host.Run(12.1f);
+        Assert.Equal("", g.Skill1CooldownText.text);
+        Tap("Skill1");
+        Assert.True(Is(Color.white, g.Skill1Border.color));
+
+        Tap("Skill2");
+        Host.Step();
+        Assert.Equal("", g.Skill2CooldownText.text);
+        g.Hp = 9;
+        Tap("Skill2");
+        Assert.Equal(10, g.Hp);
+        g.Hp = 5;
+        Tap("Skill2");
+        Assert.Equal(5, g.Hp);
+        Host.Run(15);
+        Tap("Skill2");
+        Assert.Equal(7, g.Hp);
+    }
+
+    [Fact]
+    public void GunnerLosesHpOncePerWindowAndFlashesRed()
+    {
+        Scene();
+        var g = Me<EXUSIAI_Move>();
+        var sr = g.GetComponent<SpriteRenderer>();
+        Host.Run(1.1f);
+        hit.tag = "EnemyBullet";
+        hit.SetActive(true);
+        Host.Step();
+        Assert.Equal(9, g.Hp);
+        Assert.True(Is(Color.red, sr.color));
+        Host.Run(0.12f);
+        Assert.True(Is(Color.white, sr.color));
+        hit.SetActive(false);
+        hit.tag = "Boss";
+        hit.SetActive(true);
+        Host.Run(0.2f);
+        g.TakeDamage(3);
+        Assert.Equal(9, g.Hp);
+        Host.Run(1.3f);
+        hit.SetActive(false);
+        hit.SetActive(true);
+        Host.Step();
+        Assert.Equal(7, g.Hp);
+        Host.Run(1.52f);
+        g.TakeDamage(3);
+        Assert.Equal(4, g.Hp);
+    }
+
+    [Fact]
+    public void DeadGunnerComesBackAtTheSavePoint()
+    {
+        Scene();
+        PlayerPrefs.SetInt("SavePoint", 1);
+        Host.Run(1.2f);
+        Me<EXUSIAI_Move>().TakeDamage(10);
+        Host.Step();
+        Host.Step();
+        var g = Me<EXUSIAI_Move>();
+        Assert.Equal(new Vector3(45, 1, 0), g.transform.position);
+        Assert.Equal(10, g.Hp);
+        Assert.True(g.Fail.isPlaying && !g.Heal1.isPlaying);
+        Assert.Equal(1, PlayerPrefs.GetInt("Charactor"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Dead"));
+    }
+
+    [Fact]
+    public void DeadMostimaComesBackAsMostimaAtTheSavePoint()
+    {
+        Scene("E2");
+        PlayerPrefs.SetInt("SavePoint", 1);
+        Me<Mostima>().Hp = 0;
+        Host.Step();
+        Host.Step();
+        var m = Me<Mostima>();
+        Assert.NotNull(m);
+        Assert.Equal(new Vector3(45, 1, 0), m.transform.position);
+        Assert.True(m.Fail.isPlaying && !m.Action.isPlaying);
+        Assert.False(Hero("EXUSIAI").activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("Dead"));
+    }
+
+    [Fact]
+    public void SwapButtonsHandOverNamePositionVelocityAndCamera()
+    {
+        Scene();
+        string[] names = { "EXUSIAI", "Mostima", "Texas", "Lappland", "Skadi" };
+        string[] buttons = { "E1", "E2", "E3", "E4", "Ska" };
+        var cam = G("Main Camera").GetComponent<CameraFollow>();
+        for (int i = 1; i < 9; i++)
+        {
+            int to = i % 2 == 1 ? (i + 1) / 2 : 0;
+            GameObject from = G("EXUSIAI");
+            from.GetComponent<Rigidbody2D>().velocity = new Vector2(1, 3);
+            Tap(buttons[to]);
+            GameObject next = Hero(names[to]);
+            Assert.True(next.activeSelf);
+            Assert.Equal("EXUSIAI", next.name);
+            Assert.False(from.activeSelf);
+            Assert.NotEqual("EXUSIAI", from.name);
+            Assert.Equal(from.transform.position, next.transform.position);
+            Assert.Equal(from.GetComponent<Rigidbody2D>().velocity, next.GetComponent<Rigidbody2D>().velocity);
+            Assert.Same(next, cam.Player);
+            Host.Step();
+            foreach (string n in names)
+            {
+                Assert.Equal(n == names[to], Hero(n).activeSelf);
+            }
+            Host.Run(0.5f);
+        }
+    }
+}
