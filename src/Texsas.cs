@@ -109,9 +109,8 @@ public class Texsas : MonoBehaviour
             }
             else
             {
-                // Random.Range(0, 2) returns 0 or 1, so this test always passes and Action2 is
-                // never reached.
-                if (Random.Range(0, 2) <= 1)
+                // Random.Range(0, 2) returns 0 or 1, so each action line plays half the time.
+                if (Random.Range(0, 2) < 1)
                 {
                     Action1.Play();
                 }

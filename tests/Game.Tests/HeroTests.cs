@@ -18,7 +18,16 @@ public class HeroTests
         Host.Release(G(button));
     }
 
-    static int Count(string n)
+    /// <summary>Taps the button with the hero at Hp from and expects Hp to.</summary>
+    static void TapAt(dynamic hero, string button, int from, int to)
+    {
+        hero.Hp = from;
+        Tap(button);
+        Assert.Equal(to, (int)hero.Hp);
+    }
+
+    /// <summary>Counts the active objects of that name, destroying them if asked.</summary>
+    static int Count(string n, bool clear = false)
     {
         var all = new List<GameObject>();
         for (GameObject g; (g = G(n)) != null; g.name = "#")
@@ -26,6 +35,7 @@ public class HeroTests
             all.Add(g);
         }
         all.ForEach(g => g.name = n);
+        all.ForEach(g => Object.Destroy(clear ? g : null));
         return all.Count;
     }
 
@@ -180,15 +190,10 @@ public class HeroTests
         Tap("Skill2");
         Host.Step();
         Assert.Equal("", g.Skill2CooldownText.text);
-        g.Hp = 9;
-        Tap("Skill2");
-        Assert.Equal(10, g.Hp);
-        g.Hp = 5;
-        Tap("Skill2");
-        Assert.Equal(5, g.Hp);
+        TapAt(g, "Skill2", 9, 10);
+        TapAt(g, "Skill2", 5, 5);
         Host.Run(15);
-        Tap("Skill2");
-        Assert.Equal(7, g.Hp);
+        TapAt(g, "Skill2", 5, 7);
     }
 
     [Fact]
@@ -282,5 +287,239 @@ public class HeroTests
             }
             Host.Run(0.5f);
         }
+    }
+
+    [Fact]
+    public void MostimaChargeSetsTheShotDamageAndItsExplosionHits()
+    {
+        Scene("E2");
+        var m = Me<Mostima>();
+        float[] hold = { 0.2f, 0.4f, 0.8f, 1.2f, 2 };
+        int[] damage = { 0, 2, 4, 7, 10 };
+        for (int i = 0; i < 5; i++)
+        {
+            Play.Hold("Fire", hold[i]);
+            Host.Step();
+            Assert.InRange(m.ForceBar.value, hold[i] - 0.03f, hold[i] + 0.03f);
+            GameObject shot = G("MagicTrigger(Clone)");
+            Assert.Equal(damage[i], shot == null ? 0 : shot.GetComponent<MagicTrigger>().Damage);
+            Object.Destroy(shot);
+            Host.Step();
+        }
+        Enemy1 e = Dummy(6);
+        Play.Hold("Fire", 1.2f);
+        Host.Run(0.3f);
+        Assert.Equal(93, e.Hp);
+    }
+
+    /// <summary>Skill1 spawns nothing while cooling, and spawns again once the wait clears the cooldown text.</summary>
+    static void CoolsDown(UnityEngine.UI.Text text, string spawn, int n, float wait)
+    {
+        Tap("Skill1");
+        Assert.Equal(0, Count(spawn));
+        Host.Run(wait);
+        Assert.Equal("", text.text);
+        Tap("Skill1");
+        Assert.Equal(n, Count(spawn));
+    }
+
+    /// <summary>Two below max, the hero heals 1 a period, up to max and no further.</summary>
+    static void Heals(dynamic hero, int max, float period)
+    {
+        hero.Hp = max - 2;
+        Host.Run(period + 0.1f);
+        Assert.Equal(max - 1, (int)hero.Hp);
+        Host.Run(period * 2);
+        Assert.Equal(max, (int)hero.Hp);
+        Assert.Equal("", hero.Skill2CooldownText.text);
+    }
+
+    [Fact]
+    public void MostimaRingsFor5sThenCoolsDown40sAndHealsBelow10()
+    {
+        Scene("E2");
+        var m = Me<Mostima>();
+        Tap("Skill1");
+        int rings = 0;
+        for (int i = 0; i < 30; i++)
+        {
+            rings += Count("MagicRing(Clone)", true);
+            Host.Run(0.2f);
+        }
+        Assert.Equal(6 * 36, rings);
+        Assert.Matches(@"^3\d\.\d\dS$", m.Skill1CooldownText.text);
+        CoolsDown(m.Skill1CooldownText, "MagicRing(Clone)", 36, 39.1f);
+        Heals(m, 10, 10);
+    }
+
+    /// <summary>Three Fire taps 0.1 s apart run hits 1, 2, 3, each with its hitbox and wave; a fourth is too soon.</summary>
+    static void Combo(string slash, string wave)
+    {
+        var an = Me<Animator>();
+        for (int i = 1; i <= 4; i++)
+        {
+            G(slash)?.SetActive(false);
+            Tap("Fire");
+            Assert.Equal(i < 4, G(slash) != null);
+            Assert.Equal(i < 4 ? i : 3, an.GetInteger("Attack"));
+            Assert.Equal(i < 4 ? i : 3, Count(wave));
+            Host.Run(0.1f);
+        }
+        Host.Run(0.2f);
+        Assert.Null(G(slash));
+        Assert.Equal(0, an.GetInteger("Attack"));
+        Tap("Fire");
+        Host.Run(1.1f);
+        Tap("Fire");
+        Assert.Equal(1, an.GetInteger("Attack"));
+    }
+
+    [Fact]
+    public void TexasRunsTheThreeHitCombo()
+    {
+        Scene("E3");
+        Combo("TexasSlash", "BigSlash(Clone)");
+    }
+
+    [Fact]
+    public void TexasEntryLinePicksEitherLine()
+    {
+        var second = new HashSet<bool>();
+        for (int seed = 1; seed <= 6; seed++)
+        {
+            Scene();
+            Random.InitState(seed);
+            Tap("E3");
+            var t = Me<Texsas>();
+            Assert.NotEqual(t.Action1.isPlaying, t.Action2.isPlaying);
+            second.Add(t.Action2.isPlaying);
+        }
+        Assert.Equal(2, second.Count);
+    }
+
+    [Fact]
+    public void TexasWavesRunOutAndComeBackOneEvery2s()
+    {
+        Scene("E3");
+        var t = Me<Texsas>();
+        for (int i = 0; i < 6; i++)
+        {
+            Host.Run(0.32f);
+            int before = Count("BigSlash(Clone)");
+            Tap("Fire");
+            Assert.Equal(before + (i < 5 ? 1 : 0), Count("BigSlash(Clone)"));
+        }
+        Host.Step();
+        Assert.Equal("0", t.WaveText.text);
+        Host.Run(2);
+        Assert.Equal("1", t.WaveText.text);
+        Host.Run(2);
+        Assert.Equal("2", t.WaveText.text);
+    }
+
+    [Fact]
+    public void TexasDropsSwordsCoolsDown15sAndHealsBelow6()
+    {
+        Scene("E3");
+        var t = Me<Texsas>();
+        Vector3 p = t.transform.position;
+        Tap("Skill1");
+        Assert.Equal(new Vector3(p.x - 16, p.y + 6, 0), G("SkillSword(Clone)").transform.position);
+        Assert.Equal(15, Count("SkillSword(Clone)", true));
+        Host.Run(3.5f);
+        Assert.Matches(@"^11\.\d\dS$", t.Skill1CooldownText.text);
+        CoolsDown(t.Skill1CooldownText, "SkillSword(Clone)", 15, 11.6f);
+        Heals(t, 6, 5);
+    }
+
+    [Fact]
+    public void LapplandRunsTheComboWithAshWaves()
+    {
+        Scene("E4");
+        Combo("LapplandSlash", "AshSlash(Clone)");
+    }
+
+    [Fact]
+    public void LapplandSlashHitsFillBloodThatTurnsIntoHp()
+    {
+        Scene("E4");
+        var l = Me<Lappland>();
+        Dummy(1.2f);
+        Tap("Fire");
+        Host.Step();
+        Assert.Equal(3, l.BloodNumber);
+        Host.Run(0.4f);
+        Dummy(1.2f);
+        Tap("Fire");
+        Host.Step();
+        Assert.Equal(6, l.BloodNumber);
+
+        l.Hp = 5;
+        l.BloodNumber = 40;
+        Host.Step();
+        Assert.Equal(6, l.Hp);
+        Assert.Equal(0, l.BloodNumber);
+        l.Hp = 8;
+        l.BloodNumber = 39;
+        Host.Run(0.4f);
+        Dummy(1.2f);
+        Tap("Fire");
+        Host.Run(0.1f);
+        Assert.Equal(40, l.BloodNumber);
+        Assert.Equal(8, l.Hp);
+    }
+
+    [Fact]
+    public void LapplandSkillsCoolDownAndSharpenTheSlashes()
+    {
+        Scene("E4");
+        var l = Me<Lappland>();
+        Tap("Fire");
+        Assert.Equal(2, G("AshSlash(Clone)").GetComponent<NSlash>().Damage);
+        Host.Run(0.4f);
+        Tap("Skill1");
+        Assert.True(Is(Color.white, l.Skill1Border.color));
+        Tap("Fire");
+        Assert.Equal(l.transform.position.y + 1, G("LapplandSkillSlash(Clone)").transform.position.y);
+        Assert.Equal(1, Count("AshSlash(Clone)"));
+        Host.Run(10);
+        Assert.Matches(@"^29\.\d\dS$", l.Skill1CooldownText.text);
+        Tap("Skill1");
+        Assert.True(Is(Color.black, l.Skill1Border.color));
+        float left = l.Skill1CoolDowmTimer;
+        Dummy(1.2f);
+        Tap("Fire");
+        Host.Step();
+        Assert.InRange(left - l.Skill1CoolDowmTimer, 0.5f, 0.55f);
+
+        Host.Run(10);
+        Assert.Equal(3, l.Slash.GetComponent<NSlash>().Damage);
+        Tap("Fire");
+        Assert.Equal(3, G("AshSlash(Clone)").GetComponent<NSlash>().Damage);
+        Host.Run(19.6f);
+        Assert.Equal("", l.Skill1CooldownText.text);
+        Tap("Skill1");
+        Assert.True(Is(Color.white, l.Skill1Border.color));
+    }
+
+    [Fact]
+    public void SkadiSlashesAndHerSkillSetsHp1000For10sThenCoolsDown30s()
+    {
+        Scene("Ska");
+        var s = Me<Skadi>();
+        Tap("Fire");
+        Assert.True(G("SkadiSlash") != null && Me<Animator>().GetBool("Attack"));
+        Assert.Null(G("SkadiSkillSlash(Clone)"));
+        Host.Run(0.2f);
+        Assert.True(G("SkadiSlash") == null && !Me<Animator>().GetBool("Attack"));
+        TapAt(s, "Skill1", 5, 1000);
+        Tap("Fire");
+        Assert.NotNull(G("SkadiSkillSlash(Clone)"));
+        Host.Run(10);
+        Assert.True(Is(Color.black, s.Skill1Border.color));
+        Assert.Matches(@"^29\.\d\dS$", s.Skill1CooldownText.text);
+        TapAt(s, "Skill1", 5, 5);
+        Host.Run(30);
+        TapAt(s, "Skill1", 5, 1000);
     }
 }
