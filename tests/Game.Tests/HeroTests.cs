@@ -202,28 +202,28 @@ public class HeroTests
         Scene();
         var g = Me<EXUSIAI_Move>();
         var sr = g.GetComponent<SpriteRenderer>();
-        Host.Run(1.1f);
-        hit.tag = "EnemyBullet";
-        hit.SetActive(true);
-        Host.Step();
-        Assert.Equal(9, g.Hp);
-        Assert.True(Is(Color.red, sr.color));
-        Host.Run(0.12f);
-        Assert.True(Is(Color.white, sr.color));
-        hit.SetActive(false);
-        hit.tag = "Boss";
-        hit.SetActive(true);
-        Host.Run(0.2f);
+        string[] tags = { "EnemyBullet", "Enemy", "Boss", "BossBullet" };
+        int[] hp = { 9, 8, 6, 4 };
+        for (int i = 0; i < 4; i++)
+        {
+            Host.Run(i == 0 ? 1.1f : 1.4f);
+            hit.tag = tags[i];
+            hit.SetActive(true);
+            Host.Step();
+            Assert.Equal(hp[i], g.Hp);
+            Assert.True(Is(Color.red, sr.color));
+            Host.Run(0.12f);
+            Assert.True(Is(Color.white, sr.color));
+            hit.SetActive(false);
+            hit.SetActive(true);
+            Host.Step();
+            g.TakeDamage(3);
+            Assert.Equal(hp[i], g.Hp);
+            hit.SetActive(false);
+        }
+        Host.Run(1.4f);
         g.TakeDamage(3);
-        Assert.Equal(9, g.Hp);
-        Host.Run(1.3f);
-        hit.SetActive(false);
-        hit.SetActive(true);
-        Host.Step();
-        Assert.Equal(7, g.Hp);
-        Host.Run(1.52f);
-        g.TakeDamage(3);
-        Assert.Equal(4, g.Hp);
+        Assert.Equal(1, g.Hp);
     }
 
     [Fact]
