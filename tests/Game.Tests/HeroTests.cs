@@ -35,7 +35,10 @@ public class HeroTests
             all.Add(g);
         }
         all.ForEach(g => g.name = n);
-        all.ForEach(g => Object.Destroy(clear ? g : null));
+        if (clear)
+        {
+            all.ForEach(g => Object.Destroy(g));
+        }
         return all.Count;
     }
 
@@ -99,6 +102,7 @@ public class HeroTests
         Assert.True(an.GetBool("Falling") && !an.GetBool("Jumping"));
         Tap("Jump");
         Host.Step();
+        // The third tap waits for the ground, which gives two jumps back.
         Assert.True(rb.velocity.y < 0);
         while (!g.isGround)
         {
@@ -447,6 +451,7 @@ public class HeroTests
         Dummy(1.2f);
         Tap("Fire");
         Host.Step();
+        // 2 for the slash, 1 for the AshSlash wave.
         Assert.Equal(3, l.BloodNumber);
         Host.Run(0.4f);
         Dummy(1.2f);
