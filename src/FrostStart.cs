@@ -462,14 +462,11 @@ public class FrostStart : MonoBehaviour
 
             if (transform.position.x < GameObject.Find("EXUSIAI").transform.position.x)
             {
-                if (transform.position.x < GameObject.Find("EXUSIAI").transform.position.x)
-                {
-                    transform.localScale = new Vector3(1f, 1f, 1f);
-                }
-                else
-                {
-                    transform.localScale = new Vector3(-1f, 1f, 1f);
-                }
+                transform.localScale = new Vector3(1f, 1f, 1f);
+            }
+            else
+            {
+                transform.localScale = new Vector3(-1f, 1f, 1f);
             }
             
             FireSound.Play();
