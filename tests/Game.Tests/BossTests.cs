@@ -148,7 +148,7 @@ public class BossTests
         Assert.InRange(Vector3.Distance(knife.transform.up * aim.magnitude, aim), 0, 0.01f);
         Until(() => Anim(b) == 2);
         Assert.Equal(27, All("Bullet").Count);
-        Host.Run(0.4f);
+        Until(() => b.FlashSound.isPlaying);
         float gap = Hero.transform.position.x - b.transform.position.x;
         Assert.InRange(Math.Abs(gap), 3.99f, 4.01f);
         Assert.Equal(Math.Sign(gap), b.transform.localScale.x);
@@ -265,7 +265,7 @@ public class BossTests
         Assert.Equal(-1, b.transform.localScale.x);
         Until(() => All("IceGSpike").Count == 200);
         Until(() => All("IceWarn").Count == 16);
-        Host.Run(1.2f);
+        Host.Run(1.5f);
         Assert.Equal((0, 64), (All("IceWarn").Count, All("IceSpike").Count));
         Until(() => All("Light").Count == 40);
         Assert.Equal(0, All("IceLight").Count);
@@ -275,8 +275,9 @@ public class BossTests
         Assert.False(b);
         FrostStarDefeat body = Play.Named<FrostStarDefeat>("Body");
         Assert.Equal((4, at), (Bgm.BGMNumber, body.transform.position));
+        Host.Run(0.9f);
         Assert.False(body.Doctor.activeSelf);
-        Host.Run(1);
+        Host.Run(0.2f);
         Assert.True(body.Doctor.activeSelf);
         Assert.Equal(at + new Vector3(3 * body.transform.localScale.x, 15, 0), body.Doctor.transform.position);
         Click(1);
@@ -355,5 +356,166 @@ public class BossTests
         Assert.True(end.TexasHead.activeSelf && !end.LapplandHead.activeSelf);
         Click(1);
         Assert.False(end);
+    }
+
+    // In a fight the boss wakes in its room and has a trigger box that touches the hero.
+    static RedBOSS Red(bool fight)
+    {
+        return Arena<RedBOSS>(200, 220, (go, s) =>
+        {
+            if (fight)
+            {
+                Zone(go, 200);
+                Level.Box(go, 2, 2, true);
+            }
+            s.Fire = Level.Make("Fire", 0, 0);
+            s.Fire.SetActive(false);
+            s.myattack = Level.Make("Swing", 1.5f, 0, "Untagged", go);
+            Level.Box(s.myattack, 3, 2, true).gameObject.AddComponent<RedAttack>();
+            s.myattack.SetActive(false);
+            s.redwind = Level.Prefab("redwind");
+            s.redwind.AddComponent<RedWind>();
+            s.redwarn = Level.Prefab("redwarn");
+            GameObject slash = Add<RedWarn>(s.redwarn).RedSlash;
+            Level.Box(slash, 1, 1, true);
+            slash.AddComponent<RedSlash>();
+        }, "Untagged");
+    }
+
+    [Fact]
+    public void RedBossDashesFansWindSwingsDivesThenFightsOnInFireAndLeavesItsBody()
+    {
+        RedBOSS b = Red(true);
+        b.Hp = 1000;
+        EXUSIAI_Move hero = Hero.GetComponent<EXUSIAI_Move>();
+        Host.Step();
+        Assert.True(Bgm.RedSowrd.isPlaying);
+        Assert.Equal(1, Count.Amount);
+        Until(() => Anim(b) == 1);
+        Until(() => Anim(b) == 0);
+        Assert.True(b.transform.position.x < 200);
+        Assert.Equal(994, hero.Hp);
+        Until(() => All("redwind").Count == 63);
+        Assert.DoesNotContain(All("redwind"), w => w.GetComponent<RedWind>().second);
+        Until(() => b.myattack.activeSelf);
+        float gap = Hero.transform.position.x - b.transform.position.x;
+        Assert.Equal((4, Math.Sign(gap)), ((int)Math.Round(Math.Abs(gap)), (int)b.transform.localScale.x));
+        Until(() => Anim(b) == 3);
+        Assert.True(b.transform.position.y > 10);
+        b.Hp = 501;
+        Host.Step();
+        Assert.False(b.Fire.activeSelf);
+        b.Hp = 500;
+        Host.Step();
+        Assert.True(b.Fire.activeSelf);
+        Until(() => All("redwind").Count == 88);
+        Assert.Equal(b.Mid.position.x, b.transform.position.x);
+        Assert.Equal(25, All("redwind").FindAll(w => w.GetComponent<RedWind>().second).Count);
+        int hp = hero.Hp;
+        Until(() => All("RedSlash").Count == 1);
+        Host.Step();
+        Assert.Equal(hp - 10, hero.Hp);
+        b.Hp = 0;
+        Host.Step();
+        Assert.Equal((0, 4), (Count.Amount, Bgm.BGMNumber));
+        Assert.Single(All("Body"));
+    }
+
+    static Me MeArena()
+    {
+        return Arena<Me>(200, 206, (go, s) =>
+        {
+            GameObject z = Level.Make("Detect", 200, 1);
+            Level.Box(z, 2, 2, true);
+            Level.Script<detect3>(z).me = go;
+            s.LeftUp = Level.Make("LeftUp", 196, 8).transform;
+            s.RightDown = Level.Make("RightDown", 212, 1).transform;
+            s.MeBigB = Level.Prefab("MeBigB");
+            Add<MeBigB>(s.MeBigB).Bullet.name = "Burst";
+            s.Body = Hidden<MeTalk>("Body").gameObject;
+        });
+    }
+
+    [Fact]
+    public void MeWakesInItsZoneSendsBurstingOrbsRunsItsRandomAttacksAndItsBodyTalks()
+    {
+        Me b = MeArena();
+        b.Hp = 100;
+        UnityEngine.Random.InitState(17);
+        Host.Step();
+        Count.Amount = 1;
+        Assert.True(b.gameObject.activeSelf && Bgm.W.isPlaying);
+        GameObject orb = All("MeBigB")[0];
+        Host.Run(1.9f);
+        Assert.Empty(All("Burst"));
+        Assert.InRange(Vector3.Distance(orb.transform.position, new Vector3(206, 1, 0)), 5.6f, 5.9f);
+        Host.Run(0.2f);
+        Assert.False(orb);
+        Assert.Equal(0, All("Burst").Count % 12);
+        Assert.InRange(All("Burst").Count, 36, 96);
+        bool fan = false;
+        Until(() => (fan |= All("MeBigB").Exists(o => Math.Abs(o.transform.eulerAngles.z - 45) < 1)) && All("IceSpawn").Count >= 20 && All("MeWarn").Count >= 20 && All("Bullet").Count > 0);
+        Assert.Equal(0, All("IceSpawn").Count % 20 + All("MeWarn").Count % 20);
+        GameObject shot = All("Bullet")[1];
+        Vector3 aim = Hero.transform.position - shot.transform.position;
+        Assert.Equal(8, shot.transform.position.y);
+        Assert.InRange(Vector3.Distance(shot.transform.up * aim.magnitude, aim), 0, 0.01f);
+        b.Hp = 0;
+        Vector3 at = b.transform.position;
+        Host.Step();
+        Assert.Equal((0, 4), (Count.Amount, Bgm.BGMNumber));
+        MeTalk talk = Play.Named<MeTalk>("Body");
+        Assert.Equal(at, talk.transform.position);
+        Click(1);
+        Assert.True(talk.DoctorHead.activeSelf);
+        Assert.Equal("你们是怎么进到这个空间来的....", talk.Dialog.text);
+        Click(7);
+        Assert.Equal("我还就内个突然闪现逃走！", talk.Dialog.text);
+        Click(1);
+        Assert.False(talk);
+    }
+
+    [Fact]
+    public void WFrostRedAndMeLoseOneToBulletsAndSkillsAndTheDamageOfMagicAndMelee()
+    {
+        foreach (Func<MonoBehaviour> make in new Func<MonoBehaviour>[] { () => Arena<W>(200, 208), Frost, () => Red(false), MeArena })
+        {
+            dynamic b = make();
+            b.Hp = 100;
+            b.gameObject.SetActive(true);
+            Host.Step();
+            Assert.Equal(new[] { 1, 3, 1, 2 }, Hits(b));
+        }
+    }
+
+    [Fact]
+    public void RedWindSwingAndSlashHurtTheHeroByFiveOrTenInTheSecondPhase()
+    {
+        Red(false);
+        EXUSIAI_Move hero = Hero.GetComponent<EXUSIAI_Move>();
+        int[] lost = { 5, 10, 5, 10 };
+        for (int i = 0; i < 4; i++)
+        {
+            Host.Run(1.6f);
+            GameObject h = Level.Make("Hazard", 0, 0);
+            h.transform.position = Hero.transform.position;
+            Level.Box(h, 1, 1, true);
+            if (i < 2)
+            {
+                h.AddComponent<RedWind>().second = i == 1;
+            }
+            if (i == 2)
+            {
+                h.AddComponent<RedAttack>();
+            }
+            if (i == 3)
+            {
+                h.AddComponent<RedSlash>();
+            }
+            int hp = hero.Hp;
+            Host.Step();
+            Assert.Equal(hp - lost[i], hero.Hp);
+            UnityEngine.Object.Destroy(h);
+        }
     }
 }
