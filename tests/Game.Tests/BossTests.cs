@@ -12,6 +12,7 @@ public class BossTests
     static EnemyAmount Count => Play.Named<EnemyAmount>("EnemyAmountRecord");
     static int Anim(Component c) => c.GetComponent<Animator>().GetInteger("State");
 
+    // Live copies of a prefab, in the order they were made.
     static List<GameObject> All(string name) => ((List<GameObject>)typeof(Host).GetField("objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).FindAll(g => g.name == name + "(Clone)");
 
     // Gives every unset GameObject field a blank prefab (or a hidden scene object) and every unset Transform a point at x.
@@ -39,7 +40,6 @@ public class BossTests
         return s;
     }
 
-    // Level plus a floor around the hero at hx and an inactive boss at bx; wire runs before the blanks fill in.
     // An inactive scene object with its script, as a boss's Body or a dialogue.
     static T Hidden<T>(string name) where T : MonoBehaviour, new()
     {
@@ -49,6 +49,7 @@ public class BossTests
         return Add<T>(g, true);
     }
 
+    // Level plus a floor around the hero at hx and an inactive boss at bx; wire runs before the blanks fill in.
     static T Arena<T>(float hx, float bx, Action<GameObject, T> wire = null, string tag = "Boss") where T : MonoBehaviour, new()
     {
         T b = null;
