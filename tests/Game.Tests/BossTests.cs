@@ -13,7 +13,7 @@ public class BossTests
     static int Anim(Component c) => c.GetComponent<Animator>().GetInteger("State");
 
     // Live copies of a prefab, in the order they were made.
-    static List<GameObject> All(string name) => ((List<GameObject>)typeof(Host).GetField("objects", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).FindAll(g => g.name == name + "(Clone)");
+    static List<GameObject> All(string name) => Play.All(name);
 
     // Gives every unset GameObject field a blank prefab (or a hidden scene object) and every unset Transform a point at x.
     static void Fill(MonoBehaviour s, float x, bool hidden = false)

@@ -29,12 +29,7 @@ public class HeroTests
     /// <summary>Counts the active objects of that name, destroying them if asked.</summary>
     static int Count(string n, bool clear = false)
     {
-        var all = new List<GameObject>();
-        for (GameObject g; (g = G(n)) != null; g.name = "#")
-        {
-            all.Add(g);
-        }
-        all.ForEach(g => g.name = n);
+        List<GameObject> all = Play.All(n);
         if (clear)
         {
             all.ForEach(g => Object.Destroy(g));
@@ -127,7 +122,7 @@ public class HeroTests
         System.Console.WriteLine("ammo " + g.BulletText.text);
         Assert.Equal("20", g.BulletText.text);
         Assert.True(g.transform.position.x < x - 0.2f);
-        Assert.Equal(10, Count("Danke(Clone)"));
+        Assert.Equal(10, Count("Danke"));
         Assert.True(G("MyBullet(Clone)").transform.right.x > 0.99f);
         Play.Hold("Left", 0.02f);
         Host.Run(1);
@@ -175,7 +170,7 @@ public class HeroTests
         Assert.True(Is(Color.white, g.Skill1Border.color));
         Tap("Fire");
         Host.Step();
-        Assert.Equal(2, Count("MyBullet(Clone)"));
+        Assert.Equal(2, Count("MyBullet"));
         Assert.Equal("30", g.BulletText.text);
         Host.Run(5);
         Assert.InRange(g.Skill1Border.fillAmount, 0.45f, 0.55f);
@@ -347,12 +342,12 @@ public class HeroTests
         int rings = 0;
         for (int i = 0; i < 30; i++)
         {
-            rings += Count("MagicRing(Clone)", true);
+            rings += Count("MagicRing", true);
             Host.Run(0.2f);
         }
         Assert.Equal(6 * 36, rings);
         Assert.Matches(@"^3\d\.\d\dS$", m.Skill1CooldownText.text);
-        CoolsDown(m.Skill1CooldownText, "MagicRing(Clone)", 36, 39.1f);
+        CoolsDown(m.Skill1CooldownText, "MagicRing", 36, 39.1f);
         Heals(m, 10, 10);
     }
 
@@ -382,7 +377,7 @@ public class HeroTests
     public void TexasRunsTheThreeHitCombo()
     {
         Scene("E3");
-        Combo("TexasSlash", "BigSlash(Clone)");
+        Combo("TexasSlash", "BigSlash");
     }
 
     [Fact]
@@ -409,9 +404,9 @@ public class HeroTests
         for (int i = 0; i < 6; i++)
         {
             Host.Run(0.32f);
-            int before = Count("BigSlash(Clone)");
+            int before = Count("BigSlash");
             Tap("Fire");
-            Assert.Equal(before + (i < 5 ? 1 : 0), Count("BigSlash(Clone)"));
+            Assert.Equal(before + (i < 5 ? 1 : 0), Count("BigSlash"));
         }
         Host.Step();
         Assert.Equal("0", t.WaveText.text);
@@ -429,10 +424,10 @@ public class HeroTests
         Vector3 p = t.transform.position;
         Tap("Skill1");
         Assert.Equal(new Vector3(p.x - 16, p.y + 6, 0), G("SkillSword(Clone)").transform.position);
-        Assert.Equal(15, Count("SkillSword(Clone)", true));
+        Assert.Equal(15, Count("SkillSword", true));
         Host.Run(3.5f);
         Assert.Matches(@"^11\.\d\dS$", t.Skill1CooldownText.text);
-        CoolsDown(t.Skill1CooldownText, "SkillSword(Clone)", 15, 11.6f);
+        CoolsDown(t.Skill1CooldownText, "SkillSword", 15, 11.6f);
         Heals(t, 6, 5);
     }
 
@@ -440,7 +435,7 @@ public class HeroTests
     public void LapplandRunsTheComboWithAshWaves()
     {
         Scene("E4");
-        Combo("LapplandSlash", "AshSlash(Clone)");
+        Combo("LapplandSlash", "AshSlash");
     }
 
     [Fact]
@@ -486,7 +481,7 @@ public class HeroTests
         Assert.True(Is(Color.white, l.Skill1Border.color));
         Tap("Fire");
         Assert.Equal(l.transform.position.y + 1, G("LapplandSkillSlash(Clone)").transform.position.y);
-        Assert.Equal(1, Count("AshSlash(Clone)"));
+        Assert.Equal(1, Count("AshSlash"));
         Host.Run(10);
         Assert.Matches(@"^29\.\d\dS$", l.Skill1CooldownText.text);
         Tap("Skill1");

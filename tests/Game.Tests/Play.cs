@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -32,5 +33,17 @@ public static class Play
         Host.Press(b);
         Host.Run(seconds);
         Host.Release(b);
+    }
+
+    /// <summary>The active copies of a prefab, oldest first.</summary>
+    public static List<GameObject> All(string name)
+    {
+        var all = new List<GameObject>();
+        for (GameObject g; (g = GameObject.Find(name + "(Clone)")) != null; g.name = "")
+        {
+            all.Add(g);
+        }
+        all.ForEach(g => g.name = name + "(Clone)");
+        return all;
     }
 }
