@@ -216,17 +216,16 @@ public static class Level
         return hero;
     }
 
-    static NSlash Slash(string name, bool follows)
+    /// <summary>A hero's hitbox that follows it in the scene, or a slash prefab that flies.</summary>
+    static GameObject Slash(string name, bool follows, int damage, Action<NSlash> kind)
     {
         GameObject go = follows ? Make(name, 0, 0, "Melee") : Prefab(name, "Melee");
         Box(go, 2, 2, true);
         NSlash slash = Script<NSlash>(go);
-        slash.Damage = 1;
-        if (follows)
-        {
-            go.SetActive(false);
-        }
-        return slash;
+        slash.Damage = damage;
+        kind(slash);
+        go.SetActive(!follows);
+        return go;
     }
 
     static void BuildHeroes()
@@ -274,11 +273,8 @@ public static class Level
         mage.Flash.SetActive(false);
 
         Texsas tex = Moves(Script<Texsas>(texas), 6);
-        tex.Slash = Slash("TexasSlash", true).gameObject;
-        NSlash big = Slash("BigSlash", false);
-        big.Big = true;
-        big.Damage = 2;
-        tex.BigSlash = big.gameObject;
+        tex.Slash = Slash("TexasSlash", true, 1, slash => { });
+        tex.BigSlash = Slash("BigSlash", false, 2, slash => slash.Big = true);
         GameObject sword = Prefab("SkillSword", "Magic");
         Body(sword);
         Box(sword, 0.5f, 1, true);
@@ -288,28 +284,13 @@ public static class Level
         tex.SkillSword = sword;
 
         Lappland lap = Moves(Script<Lappland>(lappland), 8);
-        NSlash lapSlash = Slash("LapplandSlash", true);
-        lapSlash.Lap = true;
-        lapSlash.Damage = 2;
-        lap.Slash = lapSlash.gameObject;
-        NSlash ash = Slash("AshSlash", false);
-        ash.Ash = true;
-        ash.Damage = 2;
-        lap.AshSlash = ash.gameObject;
-        NSlash lapSkill = Slash("LapplandSkillSlash", false);
-        lapSkill.Ash = true;
-        lapSkill.Damage = 3;
-        lap.SkillSlash = lapSkill.gameObject;
+        lap.Slash = Slash("LapplandSlash", true, 2, slash => slash.Lap = true);
+        lap.AshSlash = Slash("AshSlash", false, 2, slash => slash.Ash = true);
+        lap.SkillSlash = Slash("LapplandSkillSlash", false, 3, slash => slash.Ash = true);
 
         Skadi ska = Moves(Script<Skadi>(skadi), 10);
-        NSlash skaSlash = Slash("SkadiSlash", true);
-        skaSlash.Ska = true;
-        skaSlash.Damage = 3;
-        ska.Slash = skaSlash.gameObject;
-        NSlash skaSkill = Slash("SkadiSkillSlash", false);
-        skaSkill.Big = true;
-        skaSkill.Damage = 3;
-        ska.SkillSlash = skaSkill.gameObject;
+        ska.Slash = Slash("SkadiSlash", true, 3, slash => slash.Ska = true);
+        ska.SkillSlash = Slash("SkadiSkillSlash", false, 3, slash => slash.Big = true);
 
         foreach (GameObject hero in new[] { mostima, texas, lappland, skadi })
         {

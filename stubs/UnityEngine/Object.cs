@@ -389,7 +389,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
         public Vector3 lossyScale
