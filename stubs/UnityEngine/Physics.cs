@@ -179,37 +179,40 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             List<Collider2D> colliders = Colliders();
+            List<Rigidbody2D> attached = colliders.ConvertAll(c => c.attachedRigidbody);
             foreach (GameObject go in Host.objects.ToArray())
             {
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
                 if (body != null && go.activeInHierarchy)
                 {
                     body.Integrate(dt);
-                    foreach (Collider2D own in colliders)
+                    for (int i = 0; i < colliders.Count; i++)
                     {
-                        if (!own.isTrigger && own.attachedRigidbody == body)
+                        if (!colliders[i].isTrigger && attached[i] == body)
                         {
-                            foreach (Collider2D wall in colliders)
+                            for (int j = 0; j < colliders.Count; j++)
                             {
-                                if (!wall.isTrigger && wall.attachedRigidbody == null)
+                                if (!colliders[j].isTrigger && attached[j] == null)
                                 {
-                                    PushOut(body, own, wall, dt);
+                                    PushOut(body, colliders[i], colliders[j], dt);
                                 }
                             }
                         }
                     }
                 }
             }
+            List<Vector2> min = colliders.ConvertAll(c => c.Min);
+            List<Vector2> max = colliders.ConvertAll(c => c.Max);
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((ra != null || rb != null) && ra != rb && Gap(a, b) <= Touch)
+                    Rigidbody2D ra = attached[i], rb = attached[j];
+                    float gap = Math.Max(Math.Max(min[i].x - max[j].x, min[j].x - max[i].x), Math.Max(min[i].y - max[j].y, min[j].y - max[i].y));
+                    if ((ra != null || rb != null) && ra != rb && gap <= Touch)
                     {
-                        now.Add((a, b));
+                        now.Add((colliders[i], colliders[j]));
                     }
                 }
             }
@@ -239,11 +242,6 @@ namespace UnityEngine
                     Message(pair, "Exit");
                 }
             }
-        }
-
-        static float Gap(Collider2D a, Collider2D b)
-        {
-            return Math.Max(Math.Max(a.Min.x - b.Max.x, b.Min.x - a.Max.x), Math.Max(a.Min.y - b.Max.y, b.Min.y - a.Max.y));
         }
 
         static void PushOut(Rigidbody2D body, Collider2D own, Collider2D wall, float dt)
