@@ -121,8 +121,8 @@ public class EXUSIAI_Move : MonoBehaviour
         ReloadTimer = 1.5f;
         rb = GetComponent<Rigidbody2D>();//获取rigidbody
         myanime = GetComponent<Animator>();//获取动画状态控制器
-        // "Charactor" 0 or 1 keeps this character. 2, 3 and 4 hand control to Mostima, Texas or
-        // Lappland at the same save point "Zidong" + SavePoint. GameObject.Find returns null when
+        // "Charactor" 0 or 1 keeps this character. 2, 3, 4 and 5 hand control to Mostima, Texas,
+        // Lappland or Skadi at the same save point "Zidong" + SavePoint. GameObject.Find returns null when
         // no object has that name, and reading .transform on null throws.
         if (PlayerPrefs.GetInt("Charactor") == 1 || PlayerPrefs.GetInt("Charactor") == 0) 
         {
@@ -155,6 +155,15 @@ public class EXUSIAI_Move : MonoBehaviour
             Lappland.SetActive(true);
             Lappland.transform.position = GameObject.Find("Zidong" + PlayerPrefs.GetInt("SavePoint")).transform.position;
             Lappland.transform.name = "EXUSIAI";
+            this.gameObject.SetActive(false);
+        }
+        else if (PlayerPrefs.GetInt("Charactor") == 5)
+        {
+            transform.name = "EXUSIAI2";
+            Camera.GetComponent<CameraFollow>().Player = Skadi;
+            Skadi.SetActive(true);
+            Skadi.transform.position = GameObject.Find("Zidong" + PlayerPrefs.GetInt("SavePoint")).transform.position;
+            Skadi.transform.name = "EXUSIAI";
             this.gameObject.SetActive(false);
         }
         // "Dead" picks the respawn voice line. It is cleared right away so that the next normal

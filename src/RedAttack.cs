@@ -36,6 +36,10 @@ public class RedAttack : MonoBehaviour
             {
                 other.GetComponent<Lappland>().TakeDamage(5);
             }
+            if (other.GetComponent<Skadi>())
+            {
+                other.GetComponent<Skadi>().TakeDamage(5);
+            }
         }
     }
 }

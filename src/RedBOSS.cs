@@ -578,6 +578,10 @@ public class RedBOSS : MonoBehaviour
             { 
                 other.GetComponent<Lappland>().TakeDamage(5);
             }
+            if (other.GetComponent<Skadi>())
+            { 
+                other.GetComponent<Skadi>().TakeDamage(5);
+            }
         }
     }
     

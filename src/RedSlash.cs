@@ -36,6 +36,10 @@ public class RedSlash : MonoBehaviour
             { 
                 other.GetComponent<Lappland>().TakeDamage(10);
             }
+            if (other.GetComponent<Skadi>())
+            { 
+                other.GetComponent<Skadi>().TakeDamage(10);
+            }
         }
     }
 }

@@ -40,6 +40,11 @@ public class RedWind : MonoBehaviour
                 {
                     other.GetComponent<Lappland>().TakeDamage(10);
                 }
+
+                if (other.GetComponent<Skadi>())
+                {
+                    other.GetComponent<Skadi>().TakeDamage(10);
+                }
             }
             else
             {
@@ -61,6 +66,11 @@ public class RedWind : MonoBehaviour
                 if (other.GetComponent<Lappland>())
                 {
                     other.GetComponent<Lappland>().TakeDamage(5);
+                }
+
+                if (other.GetComponent<Skadi>())
+                {
+                    other.GetComponent<Skadi>().TakeDamage(5);
                 }
             }
         }

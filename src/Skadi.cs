@@ -254,7 +254,7 @@ public class Skadi : MonoBehaviour
         {
             PlayerPrefs.SetInt("Dead", 1);
             // Records which hero was active so the reloaded scene can use it.
-            PlayerPrefs.SetInt("Charactor", 4);
+            PlayerPrefs.SetInt("Charactor", 5);
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
         AttackTimer -= Time.deltaTime;

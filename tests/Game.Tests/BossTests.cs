@@ -490,33 +490,40 @@ public class BossTests
     }
 
     [Fact]
-    public void RedWindSwingAndSlashHurtTheHeroByFiveOrTenInTheSecondPhase()
+    public void RedWindSwingAndSlashHurtTheGunnerAndSkadiByFiveOrTenInTheSecondPhase()
     {
-        Red(false);
-        EXUSIAI_Move hero = Hero.GetComponent<EXUSIAI_Move>();
         int[] lost = { 5, 10, 5, 10 };
-        for (int i = 0; i < 4; i++)
+        foreach (string swap in new[] { null, "Ska" })
         {
-            Host.Run(1.6f);
-            GameObject h = Level.Make("Hazard", 0, 0);
-            h.transform.position = Hero.transform.position;
-            Level.Box(h, 1, 1, true);
-            if (i < 2)
+            Red(false);
+            if (swap != null)
             {
-                h.AddComponent<RedWind>().second = i == 1;
+                Play.Hold(swap, 0.02f);
             }
-            if (i == 2)
+            dynamic hero = swap == null ? Hero.GetComponent<EXUSIAI_Move>() : Hero.GetComponent<Skadi>();
+            for (int i = 0; i < 4; i++)
             {
-                h.AddComponent<RedAttack>();
+                Host.Run(1.6f);
+                GameObject h = Level.Make("Hazard", 0, 0);
+                h.transform.position = Hero.transform.position;
+                Level.Box(h, 1, 1, true);
+                if (i < 2)
+                {
+                    h.AddComponent<RedWind>().second = i == 1;
+                }
+                if (i == 2)
+                {
+                    h.AddComponent<RedAttack>();
+                }
+                if (i == 3)
+                {
+                    h.AddComponent<RedSlash>();
+                }
+                int hp = hero.Hp;
+                Host.Step();
+                Assert.Equal(hp - lost[i], (int)hero.Hp);
+                UnityEngine.Object.Destroy(h);
             }
-            if (i == 3)
-            {
-                h.AddComponent<RedSlash>();
-            }
-            int hp = hero.Hp;
-            Host.Step();
-            Assert.Equal(hp - lost[i], hero.Hp);
-            UnityEngine.Object.Destroy(h);
         }
     }
 }
