@@ -155,7 +155,7 @@ public static class Level
         GameObject turn = Make("Turn", 0.6f, 0.2f, "Trigger", enemy);
         Box(turn, 0.2f, 0.2f, true);
         Script<Enemy1Turn>(turn);
-        GameObject spawn = Make("SpawnPoint", 25, 0.5f);
+        GameObject spawn = Make("SpawnPoint", 25, 0.5f, "Trigger");
         Box(spawn, 20, 10, true);
         SpawnPoint wave = Script<SpawnPoint>(spawn);
         wave.Enemy = enemy;
@@ -179,7 +179,7 @@ public static class Level
         Script<Ebutton>(eb.gameObject).menu = tele;
         Named["Ebutton"] = eb.gameObject;
         Named["Menu"] = tele;
-        GameObject save = Make("SavePoint", 45, 1);
+        GameObject save = Make("SavePoint", 45, 1, "Trigger");
         Box(save, 2, 2, true);
         Script<SavePoint>(save).Order = 1;
 
@@ -288,7 +288,7 @@ public static class Level
         lap.AshSlash = Slash("AshSlash", false, 2, slash => slash.Ash = true);
         lap.SkillSlash = Slash("LapplandSkillSlash", false, 3, slash => slash.Ash = true);
 
-        Skadi ska = Moves(Script<Skadi>(skadi), 10);
+        Skadi ska = Moves(Script<Skadi>(skadi), 1000);
         ska.Slash = Slash("SkadiSlash", true, 3, slash => slash.Ska = true);
         ska.SkillSlash = Slash("SkadiSkillSlash", false, 3, slash => slash.Big = true);
 
