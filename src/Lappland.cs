@@ -277,7 +277,7 @@ public class Lappland : MonoBehaviour
                         slashObject.transform.localScale = transform.localScale;
                     }
 
-                    ComboNumber = 1;
+                    ComboNumber = 2;
                     myanime.SetInteger("Attack", 1);
                     ComboTimer = 1;
                     AttackTimer = 0.2f;

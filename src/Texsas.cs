@@ -260,7 +260,7 @@ public class Texsas : MonoBehaviour
                     }
 
 
-                    ComboNumber = 1;
+                    ComboNumber = 2;
                     myanime.SetInteger("Attack", 1);
                     ComboTimer = 1;
                     AttackTimer = 0.2f;

@@ -119,17 +119,16 @@ public class HeroTests
         var g = Me<EXUSIAI_Move>();
         float x = g.transform.position.x;
         Play.Hold("Fire", 1);
-        System.Console.WriteLine("ammo " + g.BulletText.text);
         Assert.Equal("20", g.BulletText.text);
         Assert.True(g.transform.position.x < x - 0.2f);
         Assert.Equal(10, Count("Danke"));
         Assert.True(G("MyBullet(Clone)").transform.right.x > 0.99f);
         Play.Hold("Left", 0.02f);
         Host.Run(1);
-        Assert.Null(G("MyBullet(Clone)"));
+        Assert.True(Play.All("MyBullet")[0].transform.position.x > 35);
         Tap("Fire");
         Host.Step();
-        Assert.True(G("MyBullet(Clone)").transform.right.x < -0.99f);
+        Assert.True(Play.All("MyBullet")[^1].transform.right.x < -0.99f);
 
         Play.Hold("Fire", 2);
         Assert.Equal("0", g.BulletText.text);
@@ -242,20 +241,29 @@ public class HeroTests
         Assert.Equal(0, PlayerPrefs.GetInt("Dead"));
     }
 
-    [Fact]
-    public void DeadMostimaComesBackAsMostimaAtTheSavePoint()
+    /// <summary>Kills the hero that the swap button brings in, with SavePoint 1, and returns that hero after the reload.</summary>
+    static T Respawned<T>(string swap) where T : Component
     {
-        Scene("E2");
+        Scene(swap);
         PlayerPrefs.SetInt("SavePoint", 1);
-        Me<Mostima>().Hp = 0;
+        ((dynamic)Me<T>()).Hp = 0;
         Host.Step();
         Host.Step();
-        var m = Me<Mostima>();
-        Assert.NotNull(m);
-        Assert.Equal(new Vector3(45, 1, 0), m.transform.position);
-        Assert.True(m.Fail.isPlaying && !m.Action.isPlaying);
+        T h = Me<T>();
+        Assert.NotNull(h);
+        Assert.Equal(new Vector3(45, 1, 0), h.transform.position);
         Assert.False(Hero("EXUSIAI").activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("Dead"));
+        return h;
+    }
+
+    [Fact]
+    public void DeadMostimaAndSkadiComeBackAsThemselvesAtTheSavePoint()
+    {
+        var m = Respawned<Mostima>("E2");
+        Assert.True(m.Fail.isPlaying && !m.Action.isPlaying);
+        var s = Respawned<Skadi>("Ska");
+        Assert.True(s.Fail.isPlaying && !s.Action1.isPlaying && !s.Action2.isPlaying);
     }
 
     [Fact]
@@ -351,7 +359,10 @@ public class HeroTests
         Heals(m, 10, 10);
     }
 
-    /// <summary>Three Fire taps 0.1 s apart run hits 1, 2, 3, each with its hitbox and wave; a fourth is too soon.</summary>
+    /// <summary>
+    /// Three Fire taps 0.1 s apart run hits 1, 2, 3, each with its hitbox and wave; a fourth is too soon.
+    /// After more than 1 s without a hit, three taps run 1, 2, 3 again.
+    /// </summary>
     static void Combo(string slash, string wave)
     {
         var an = Me<Animator>();
@@ -369,8 +380,12 @@ public class HeroTests
         Assert.Equal(0, an.GetInteger("Attack"));
         Tap("Fire");
         Host.Run(1.1f);
-        Tap("Fire");
-        Assert.Equal(1, an.GetInteger("Attack"));
+        for (int i = 1; i <= 3; i++)
+        {
+            Tap("Fire");
+            Assert.Equal(i, an.GetInteger("Attack"));
+            Host.Run(0.1f);
+        }
     }
 
     [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void GunnerWalksRightAndJumpsFromTheLevel()
+    public void GunnerWalksRightJumpsAndShootsAWalkerOfTheWaveFromTheLevel()
     {
         Play.Level();
         Host.Run(0.5f);
@@ -25,5 +25,15 @@ public class StartTests
         Host.Run(2);
         Assert.True(gunner.isGround);
         Assert.InRange(gunner.transform.position.y, ground - 0.05f, ground + 0.05f);
+
+        EnemyAmount left = Play.Named<EnemyAmount>("EnemyAmountRecord");
+        Host.Press(GameObject.Find("Right"));
+        for (int i = 0; i < 500 && left.Amount == 0; i++)
+        {
+            Host.Step();
+        }
+        Host.Release(GameObject.Find("Right"));
+        Play.Hold("Fire", 1.5f);
+        Assert.Equal(1, left.Amount);
     }
 }
