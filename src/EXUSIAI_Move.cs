@@ -226,6 +226,8 @@ public class EXUSIAI_Move : MonoBehaviour
             JumpPressed = true;
             Holding = true;
         }
+        JumpB.GetComponent<ButtonExtension>().isClick = false;
+        JumpB2.GetComponent<ButtonExtension>().isClick = false;
         if (!(JumpB.GetComponent<ButtonExtension>().isDown) && !(JumpB2.GetComponent<ButtonExtension>().isDown))
         {
             Holding = false;
@@ -456,6 +458,7 @@ public class EXUSIAI_Move : MonoBehaviour
             JumpCount--;
             JumpPressed = false;
         }
+        JumpPressed = false;
     }
     void HoldJump() 
     {

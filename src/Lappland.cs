@@ -202,6 +202,8 @@ public class Lappland : MonoBehaviour
             JumpPressed = true;
             Holding = true;
         }
+        JumpB.GetComponent<ButtonExtension>().isClick = false;
+        JumpB2.GetComponent<ButtonExtension>().isClick = false;
         // Hold-jump lift continues only while a jump button is physically held.
         if ((JumpB.GetComponent<ButtonExtension>().isDown == false) && (JumpB2.GetComponent<ButtonExtension>().isDown == false))
         {
@@ -506,6 +508,7 @@ public class Lappland : MonoBehaviour
             JumpCount--;
             JumpPressed = false;
         }
+        JumpPressed = false;
     }
 
     void HoldJump()

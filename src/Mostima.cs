@@ -172,6 +172,7 @@ public class Mostima : MonoBehaviour
             JumpPressed = true;//表示角色按下跳跃按键
             Holding = true;
         }
+        JumpB2.GetComponent<ButtonExtension>().isClick = false;
 
         if (!JumpB.GetComponent<ButtonExtension>().isDown && !JumpB2.GetComponent<ButtonExtension>().isDown)//如果跳跃按键松开
         {
@@ -449,6 +450,7 @@ public class Mostima : MonoBehaviour
             JumpCount--;
             JumpPressed = false;
         }
+        JumpPressed = false;
     }
 
     void HoldJump()

@@ -150,6 +150,7 @@ public class Skadi : MonoBehaviour
             JumpPressed = true;
             Holding = true;
         }
+        JumpB2.GetComponent<ButtonExtension>().isClick = false;
         if (!JumpB.GetComponent<ButtonExtension>().isDown && !JumpB2.GetComponent<ButtonExtension>().isDown)
         {
             Holding = false;
@@ -328,6 +329,7 @@ public class Skadi : MonoBehaviour
             JumpCount--;
             JumpPressed = false;
         }
+        JumpPressed = false;
     }
     void HoldJump()
     {

@@ -199,6 +199,7 @@ public class Texsas : MonoBehaviour
             JumpPressed = true;
             Holding = true;
         }
+        JumpB2.GetComponent<ButtonExtension>().isClick = false;
 
         if (!JumpB.GetComponent<ButtonExtension>().isDown && !JumpB2.GetComponent<ButtonExtension>().isDown)
         {
@@ -508,6 +509,7 @@ public class Texsas : MonoBehaviour
             JumpCount--;
             JumpPressed = false;
         }
+        JumpPressed = false;
     }
 
     void HoldJump()

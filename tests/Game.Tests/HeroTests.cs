@@ -97,7 +97,7 @@ public class HeroTests
         Assert.True(an.GetBool("Falling") && !an.GetBool("Jumping"));
         Tap("Jump");
         Host.Step();
-        // The third tap waits for the ground, which gives two jumps back.
+        // The third tap, with no jumps left, is dropped: the landing gives no jump.
         Assert.True(rb.velocity.y < 0);
         while (!g.isGround)
         {
@@ -105,11 +105,44 @@ public class HeroTests
         }
         Assert.False(an.GetBool("Falling"));
         Host.Step();
-        Assert.True(rb.velocity.y > 9);
+        Assert.True(rb.velocity.y < 1);
 
         Host.Run(2);
         Play.Hold("Jump", 0.6f);
         Assert.InRange(rb.velocity.y, 3.5f, 5.5f);
+    }
+
+    [Fact]
+    public void NoHeroJumpsByItselfOnLandingAfterATapThatCouldNotJump()
+    {
+        foreach (string swap in new[] { null, "E2", "E3", "E4", "Ska" })
+        {
+            Scene(swap);
+            Level.Solid("Ledge", -1, 1.5f, 4, 1);
+            var rb = G("EXUSIAI").GetComponent<Rigidbody2D>();
+            void Land()
+            {
+                while (rb.transform.position.y > 1.1f)
+                {
+                    Host.Step();
+                }
+                Host.Run(0.2f);
+                Assert.True(rb.transform.position.y < 1.1f, swap + " jumped on landing");
+            }
+            rb.transform.position = new Vector3(0, 3.1f, 0);
+            Host.Run(0.3f);
+            Play.Hold("Right", 0.4f);
+            Tap("Jump");
+            Land();
+
+            Tap("Jump");
+            Host.Run(0.3f);
+            Tap("Jump2");
+            Host.Run(0.1f);
+            Tap("Jump");
+            Tap("Jump2");
+            Land();
+        }
     }
 
     [Fact]
