@@ -330,7 +330,7 @@ public class FrostStart : MonoBehaviour
 
         FlashSound.Play();
         transform.position = new Vector2(Right.position.x, transform.position.y);
-        transform.localScale = new Vector3(1f, 1f, 1f);
+        transform.localScale = new Vector3(-1f, 1f, 1f);
         for (int i = 0; i < 12; i++)
         {
             Quaternion dir = Quaternion.Euler(0, 0, i * 30);

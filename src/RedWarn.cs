@@ -16,8 +16,10 @@ public class RedWarn : MonoBehaviour
     
     private void OnDestroy()
     {
-        // OnDestroy also runs on scene unload or when the boss is destroyed, which spawns slashes
-        // at those times too.
-        Instantiate(RedSlash, transform.position, transform.rotation);
+        // Not on scene unload: only the timer's destroy leaves a slash.
+        if (gameObject.scene.isLoaded)
+        {
+            Instantiate(RedSlash, transform.position, transform.rotation);
+        }
     }
 }

@@ -21,7 +21,10 @@ public class Warn1 : MonoBehaviour
 
     void OnDestroy()
     {
-        // Also runs on scene unload, so an explosion may spawn then too.
-        Instantiate(Explode1, transform.position, Quaternion.identity);
+        // Not on scene unload: only the timer's destroy leaves an explosion.
+        if (gameObject.scene.isLoaded)
+        {
+            Instantiate(Explode1, transform.position, Quaternion.identity);
+        }
     }
 }

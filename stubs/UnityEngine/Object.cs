@@ -112,6 +112,11 @@ namespace UnityEngine
             get { return this; }
         }
 
+        public SceneManagement.Scene scene
+        {
+            get { return new SceneManagement.Scene { name = Host.activeScene, isLoaded = Host.activeScene != null }; }
+        }
+
         public bool activeSelf
         {
             get { return active; }
