@@ -217,12 +217,10 @@ public class EXUSIAI_Move : MonoBehaviour
         {
             myanime.SetBool("Walking", false);
         }
-        // The click flags are consumed here, so one tap gives one jump. JumpPressed itself is
-        // consumed in Jump() during FixedUpdate.
+        // The click flags are consumed after this check, so one tap gives one jump and a tap with
+        // no jumps left is dropped. JumpPressed itself is consumed in Jump() during FixedUpdate.
         if ((JumpB.GetComponent<ButtonExtension>().isClick || JumpB2.GetComponent<ButtonExtension>().isClick) && JumpCount>0)
         {
-            JumpB.GetComponent<ButtonExtension>().isClick = false;
-            JumpB2.GetComponent<ButtonExtension>().isClick = false;
             JumpPressed = true;
             Holding = true;
         }
@@ -449,14 +447,12 @@ public class EXUSIAI_Move : MonoBehaviour
             isJump = true;
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);//y轴向上增加jumpforces
             JumpCount--;
-            JumpPressed = false;
         }
         else if (JumpPressed && JumpCount > 0 && isJump)
         {
             JumpSound.Play();
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);//y轴向上增加jumpforces
             JumpCount--;
-            JumpPressed = false;
         }
         JumpPressed = false;
     }

@@ -192,13 +192,10 @@ public class Lappland : MonoBehaviour
             myanime.SetBool("Walking", false);
         }
 
-        // The click flags are cleared here, so one tap gives exactly one jump request. With no
-        // jumps left the flag stays set until a jump is available.
+        // The click flags are cleared after this check, so one tap gives exactly one jump request.
+        // With no jumps left the tap is dropped.
         if ((JumpB.GetComponent<ButtonExtension>().isClick || JumpB2.GetComponent<ButtonExtension>().isClick) && JumpCount > 0)
         {
-
-            JumpB.GetComponent<ButtonExtension>().isClick = false;
-            JumpB2.GetComponent<ButtonExtension>().isClick = false;
             JumpPressed = true;
             Holding = true;
         }
@@ -499,14 +496,12 @@ public class Lappland : MonoBehaviour
             isJump = true;
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);
             JumpCount--;
-            JumpPressed = false;
         }
         else if (JumpPressed && JumpCount > 0 && isJump)
         {
             JumpSound.Play();
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);
             JumpCount--;
-            JumpPressed = false;
         }
         JumpPressed = false;
     }

@@ -165,14 +165,13 @@ public class Mostima : MonoBehaviour
         //跳跃
         if (JumpB.GetComponent<ButtonExtension>().isClick || (JumpB2.GetComponent<ButtonExtension>().isClick && JumpCount > 0))//如果跳跃按键被点击
         {
-            // Clicks are consumed here so one tap gives one jump. FixedUpdate reads JumpPressed
-            // afterwards.
-            JumpB.GetComponent<ButtonExtension>().isClick = false;
-            JumpB2.GetComponent<ButtonExtension>().isClick=false;
             JumpPressed = true;//表示角色按下跳跃按键
             Holding = true;
         }
-        JumpB2.GetComponent<ButtonExtension>().isClick = false;
+        // Clicks are consumed here so one tap gives one jump. FixedUpdate reads JumpPressed
+        // afterwards.
+        JumpB.GetComponent<ButtonExtension>().isClick = false;
+        JumpB2.GetComponent<ButtonExtension>().isClick=false;
 
         if (!JumpB.GetComponent<ButtonExtension>().isDown && !JumpB2.GetComponent<ButtonExtension>().isDown)//如果跳跃按键松开
         {
@@ -441,16 +440,14 @@ public class Mostima : MonoBehaviour
             isJump = true;//角色处于起跳状态
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);//刚体的速度，跳跃的高度
             JumpCount--;//跳跃次数减一
-            JumpPressed = false;//跳跃状态结束
         }
         else if (JumpPressed && JumpCount > 0 && isJump)//角色在空中的情况下继续跳跃(即在跳起的过程中再次跳跃)
         {
             JumpSound.Play();
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);//刚体的速度，跳跃的高度
             JumpCount--;
-            JumpPressed = false;
         }
-        JumpPressed = false;
+        JumpPressed = false;//跳跃状态结束
     }
 
     void HoldJump()

@@ -145,11 +145,10 @@ public class Skadi : MonoBehaviour
         // so one tap cannot jump twice.
         if (JumpB.GetComponent<ButtonExtension>().isClick || (JumpB2.GetComponent<ButtonExtension>().isClick && JumpCount > 0))
         {
-            JumpB.GetComponent<ButtonExtension>().isClick = false;
-            JumpB2.GetComponent<ButtonExtension>().isClick = false;
             JumpPressed = true;
             Holding = true;
         }
+        JumpB.GetComponent<ButtonExtension>().isClick = false;
         JumpB2.GetComponent<ButtonExtension>().isClick = false;
         if (!JumpB.GetComponent<ButtonExtension>().isDown && !JumpB2.GetComponent<ButtonExtension>().isDown)
         {
@@ -320,14 +319,12 @@ public class Skadi : MonoBehaviour
             isJump = true;
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);
             JumpCount--;
-            JumpPressed = false;
         }
         else if (JumpPressed && JumpCount > 0 && isJump)
         {
             JumpSound.Play();
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);
             JumpCount--;
-            JumpPressed = false;
         }
         JumpPressed = false;
     }

@@ -193,12 +193,11 @@ public class Texsas : MonoBehaviour
 
         if (JumpB.GetComponent<ButtonExtension>().isClick || JumpB2.GetComponent<ButtonExtension>().isClick && JumpCount > 0)
         {
-            // Click flags are cleared by hand so one tap gives one jump.
-            JumpB.GetComponent<ButtonExtension>().isClick = false;
-            JumpB2.GetComponent<ButtonExtension>().isClick = false;
             JumpPressed = true;
             Holding = true;
         }
+        // Click flags are cleared by hand so one tap gives one jump.
+        JumpB.GetComponent<ButtonExtension>().isClick = false;
         JumpB2.GetComponent<ButtonExtension>().isClick = false;
 
         if (!JumpB.GetComponent<ButtonExtension>().isDown && !JumpB2.GetComponent<ButtonExtension>().isDown)
@@ -498,7 +497,6 @@ public class Texsas : MonoBehaviour
             isJump = true;
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);
             JumpCount--;
-            JumpPressed = false;
 
         }
 
@@ -507,7 +505,6 @@ public class Texsas : MonoBehaviour
             JumpSound.Play();
             rb.velocity = new Vector2(rb.velocity.x, JumpForce);
             JumpCount--;
-            JumpPressed = false;
         }
         JumpPressed = false;
     }
