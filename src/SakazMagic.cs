@@ -31,7 +31,7 @@ public class SakazMagic : MonoBehaviour
     /// Set while the Attack coroutine runs so FixedUpdate neither moves nor starts a second
     /// coroutine until it clears.
     /// </summary>
-    bool A;
+    bool AttackRunning;
 
     // Start is called before the first frame update
     void Start()
@@ -60,16 +60,16 @@ public class SakazMagic : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (!Attacking && !A)
+        if (!Attacking && !AttackRunning)
         {
             myanim.SetBool("Attacking", false);
             move();
         }
         else
         {
-            if (!A)
+            if (!AttackRunning)
             {
-                A = true;
+                AttackRunning = true;
                 StartCoroutine(Attack());
             }
         }
@@ -108,8 +108,8 @@ public class SakazMagic : MonoBehaviour
             Instantiate(Bullet, FirePoint.position, quaternion);
         }
 
-        // Clearing A lets FixedUpdate attack again at once if Attacking is still true.
-        A = false;
+        // Clearing AttackRunning lets FixedUpdate attack again at once if Attacking is still true.
+        AttackRunning = false;
         myanim.SetBool("Attacking", false);
     }
     private void OnTriggerEnter2D(Collider2D other)

@@ -26,7 +26,7 @@ public class Shield : MonoBehaviour
     /// <summary>
     /// Guards a single running Attack coroutine, as in the other enemies.
     /// </summary>
-    bool A;
+    bool AttackRunning;
 
     // Start is called before the first frame update
     void Start()
@@ -64,16 +64,16 @@ public class Shield : MonoBehaviour
 
     private void FixedUpdate()
     {
-        if (!Attacking && !A)
+        if (!Attacking && !AttackRunning)
         {
             myanim.SetBool("Attacking", false);
             move();
         }
         else
         {
-            if (!A)
+            if (!AttackRunning)
             {
-                A = true;
+                AttackRunning = true;
                 StartCoroutine(Attack());
             }
         }
@@ -133,7 +133,7 @@ public class Shield : MonoBehaviour
         myanim.SetBool("Attacking", true);
         // Stands still four seconds per attack, then may attack again if Attacking is still set.
         yield return new WaitForSeconds(4f);
-        A = false;
+        AttackRunning = false;
         myanim.SetBool("Attacking", false);
     }
 }

@@ -52,7 +52,7 @@ public class Skadi : MonoBehaviour
     private Color OriginalColor;
     private float DamageTimer = 1.5f;
     private float AttackTimer = 0.2f;
-    private int b;
+    private int VoiceCount;
     private bool Skill1;
     public Button LeftB;
     public Button RightB;
@@ -84,9 +84,9 @@ public class Skadi : MonoBehaviour
     }
     private void Awake()
     {
-        // b starts at 0 on each new instance, so this plays exactly one voice line when the object
-        // first wakes.
-        if (b == 0)
+        // VoiceCount starts at 0 on each new instance, so this plays exactly one voice line when the
+        // object first wakes.
+        if (VoiceCount == 0)
         {
             // "Dead" is set to 1 just before the scene reloads on death, so a restart plays the
             // fail line instead of a random greeting.
@@ -105,7 +105,7 @@ public class Skadi : MonoBehaviour
                     Action2.Play();
                 }
             }
-            b++;
+            VoiceCount++;
         }
     }
 

@@ -123,12 +123,12 @@ public class Sniper : MonoBehaviour
         if (AttackTimer <= 0)
         {
             ShootSound.Play();
-            Vector2 roattion = GameObject.Find("EXUSIAI").transform.position - FirePoint.position;
+            Vector2 direction = GameObject.Find("EXUSIAI").transform.position - FirePoint.position;
             AttackTimer = 1;
             // Rotates the bullet so its up axis points at the active hero, since the bullet flies
             // along transform.up.
-            Quaternion target = Quaternion.FromToRotation(Vector3.up, roattion);
-            GameObject.Instantiate(Bullet, FirePoint.position, target);
+            Quaternion rotation = Quaternion.FromToRotation(Vector3.up, direction);
+            GameObject.Instantiate(Bullet, FirePoint.position, rotation);
         }
     }
 }

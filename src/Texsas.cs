@@ -93,13 +93,13 @@ public class Texsas : MonoBehaviour
 
     }
 
-    int b;
+    int VoiceCount;
 
 
     void Awake()
     {
-        // b starts at 0 on each new instance, so the voice line plays once per load.
-        if (b == 0)
+        // VoiceCount starts at 0 on each new instance, so the voice line plays once per load.
+        if (VoiceCount == 0)
         {
             // "Dead" is set to 1 when Hp reaches zero, so a reload after death plays the fail line
             // instead of an action line.
@@ -119,7 +119,7 @@ public class Texsas : MonoBehaviour
                     Action2.Play();
                 }
             }
-            b++;
+            VoiceCount++;
         }
     }
 
