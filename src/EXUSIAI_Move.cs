@@ -536,8 +536,7 @@ public class EXUSIAI_Move : MonoBehaviour
                     {
                         // Spread is -5 to 4 degrees, because the int Range excludes the max.
                         Quaternion rotation = Quaternion.Euler(0, 0, UnityEngine.Random.Range(-5, 5));
-                        GameObject BulletExist;
-                        BulletExist = Instantiate(Bullet, FirePoint.position, rotation);
+                        Instantiate(Bullet, FirePoint.position, rotation);
 
                         rotation = Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 180));
                         GameObject Dankeexist;
@@ -547,8 +546,7 @@ public class EXUSIAI_Move : MonoBehaviour
                     else
                     {
                         Quaternion rotation = Quaternion.Euler(0, 0, 180 + UnityEngine.Random.Range(-5, 5));
-                        GameObject BulletExist;
-                        BulletExist = Instantiate(Bullet, FirePoint.position, rotation);
+                        Instantiate(Bullet, FirePoint.position, rotation);
 
                         rotation = Quaternion.Euler(0, 0, UnityEngine.Random.Range(0, 180));
                         GameObject Dankeexist;

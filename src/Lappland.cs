@@ -228,7 +228,7 @@ public class Lappland : MonoBehaviour
                     // higher. The Skill2 damage bonus applies only to the normal projectile.
                     if (!Skill1)
                     {
-                        GameObject slashObject = Instantiate(AshSlash, transform.position, Quaternion.identity) as GameObject;
+                        GameObject slashObject = Instantiate(AshSlash, transform.position, Quaternion.identity);
                         // Copying localScale makes the projectile face the same way as the hero,
                         // since Run flips x to -1 when facing left.
                         slashObject.transform.localScale = transform.localScale;
@@ -240,7 +240,7 @@ public class Lappland : MonoBehaviour
                     }
                     else
                     {
-                        GameObject slashObject = Instantiate(SkillSlash, new Vector2(transform.position.x, transform.position.y + 1), Quaternion.identity) as GameObject;
+                        GameObject slashObject = Instantiate(SkillSlash, new Vector2(transform.position.x, transform.position.y + 1), Quaternion.identity);
                         slashObject.transform.localScale = transform.localScale;
                     }
 
@@ -263,7 +263,7 @@ public class Lappland : MonoBehaviour
                     Slash.SetActive(true);
                     if (!Skill1)
                     {
-                        GameObject slashObject = Instantiate(AshSlash, transform.position, Quaternion.identity) as GameObject;
+                        GameObject slashObject = Instantiate(AshSlash, transform.position, Quaternion.identity);
                         slashObject.transform.localScale = transform.localScale;
                         if (Skill2)
                         {
@@ -272,7 +272,7 @@ public class Lappland : MonoBehaviour
                     }
                     else
                     {
-                        GameObject slashObject = Instantiate(SkillSlash, new Vector2(transform.position.x, transform.position.y + 1), Quaternion.identity) as GameObject;
+                        GameObject slashObject = Instantiate(SkillSlash, new Vector2(transform.position.x, transform.position.y + 1), Quaternion.identity);
                         slashObject.transform.localScale = transform.localScale;
                     }
 

@@ -28,7 +28,7 @@ public class MagicTrigger : MonoBehaviour
             // the end of the frame.
             if (ExplodeCount == 0)
             {
-                GameObject explosion = Instantiate(Explode, transform.position, Quaternion.identity).gameObject;
+                GameObject explosion = Instantiate(Explode, transform.position, Quaternion.identity);
                 // Explosion size scales with damage: Damage 5 gives a scale of 2.
                 explosion.transform.localScale = new Vector3(Damage * 0.4f, Damage * 0.4f, 1);
                 explosion.GetComponent<MagicExplode>().Damage = Damage;

@@ -262,7 +262,7 @@ public class Mostima : MonoBehaviour
             for (int j = 0; j < 36; j++)
             {
                 Quaternion quaternion = Quaternion.Euler(0, 0, 10 * j);
-                GameObject newBullet = Instantiate(SkillBullet, transform.position, quaternion);
+                Instantiate(SkillBullet, transform.position, quaternion);
             }
             Skill1 = true;
             SkillFire = 1;
@@ -398,7 +398,7 @@ public class Mostima : MonoBehaviour
                 for (int j = 0; j < 36; j++)
                 {
                     Quaternion quaternion = Quaternion.Euler(0, 0, 10 * j);
-                    GameObject newBullet = Instantiate(SkillBullet, transform.position, quaternion);
+                    Instantiate(SkillBullet, transform.position, quaternion);
                 }
             }
 
@@ -408,7 +408,7 @@ public class Mostima : MonoBehaviour
                 for (int j = 0; j < 36; j++)
                 {
                     Quaternion quaternion = Quaternion.Euler(0, 0, 10 * j);
-                    GameObject newBullet = Instantiate(SkillBullet, transform.position, quaternion);
+                    Instantiate(SkillBullet, transform.position, quaternion);
                 }
                 Skill1Border.color = Color.black;
                 Skill1 = false;

@@ -39,7 +39,7 @@ public class SpawnPoint : MonoBehaviour
             {
                 if (Amount < MaxAmount)
                 {
-                    GameObject spawned = Instantiate(Enemy, transform.position, Quaternion.identity) as GameObject;
+                    GameObject spawned = Instantiate(Enemy, transform.position, Quaternion.identity);
                     // ScaleX sets the facing: -1 faces left.
                     spawned.transform.localScale = new Vector3(ScaleX, 1, 1);
                     Timer = MaxTimer;
