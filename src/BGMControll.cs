@@ -49,43 +49,43 @@ public class BGMControll : MonoBehaviour
     {
 
     }
-    public void BGMchange(int a)
+    public void BGMchange(int number)
     {
         // The number is stored even while muted, so toggling music back on resumes the right
         // track. Numbers outside 1 to 8 stop all music and play nothing.
-        BGMNumber = a;
+        BGMNumber = number;
         if (BGMOn)
         {
             StopAllBGM();
-            if (a == 1)
+            if (number == 1)
             {
                 chasing.Play();
             }
-            if (a == 2)
+            if (number == 2)
             {
                 shijunzhe.Play();
             }
-            if (a == 3)
+            if (number == 3)
             {
                 W.Play();
             }
-            if (a == 4)
+            if (number == 4)
             {
                 xueguai.Play();
             }
-            if (a == 5)
+            if (number == 5)
             {
                 shuangxing.Play();
             }
-            if (a == 6)
+            if (number == 6)
             {
                 youjidui.Play();
             }
-            if (a == 7)
+            if (number == 7)
             {
                 RedSowrd.Play();
             }
-            if (a == 8)
+            if (number == 8)
             {
                 AiGuoZhe.Play();
             }
